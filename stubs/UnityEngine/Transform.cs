@@ -12,7 +12,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
 
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
+		public Transform parent { get { return _parent; } }
 
 		/// <summary>
 		/// Keeps the local placement; the object and its children wake if they become active.
