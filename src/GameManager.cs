@@ -72,8 +72,9 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		// Re-enabling reclaims Instance even if another manager has claimed it.
-		Instance = this;
+		// Re-enabling takes Instance only when no manager holds it, so a duplicate that destroys
+		// itself in Awake leaves the first one in charge.
+		if (Instance == null) Instance = this;
 	}
 
 	// Use this for initialization

@@ -93,6 +93,14 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
+	public void ASecondManagerDestroysItselfAndLeavesTheFirstInCharge() {
+		var first = GameManager.Instance;
+		new GameObject("GameManager").AddComponent<GameManager>();
+		Engine.RunFrame(Scene.FRAME);
+		Assert.Same(first, GameManager.Instance);
+	}
+
+	[Fact]
 	public void TheScreenManagerShowsOneScreenOrNone() {
 		scene.screens.Show("WinScreen");
 		Assert.Equal("WinScreen", Shown());
