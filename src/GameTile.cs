@@ -101,7 +101,7 @@ public class GameTile : MonoBehaviour {
 				break;
 			}
 		}
-		_mesRenderer.materials = new Material[] { resultColor, _mesRenderer.materials[1] };
+		_mesRenderer.materials = new Material[] { resultColor, _mesRenderer.sharedMaterials[1] };
 		// With setIt false only the look changes, which is how blinking leaves the real colour
 		// intact.
 		if (setIt) _gameColor = newColor;

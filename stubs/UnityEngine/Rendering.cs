@@ -23,6 +23,13 @@ namespace UnityEngine
 			get { return (Material[])_materials.Clone(); }
 			set { _materials = (Material[])value.Clone(); }
 		}
+
+		/// <summary>
+		/// Nothing here copies materials per renderer, so these are the same as materials.
+		/// </summary>
+		public Material[] sharedMaterials {
+			get { return materials; }
+		}
 	}
 
 	public class MeshRenderer : Renderer {}
