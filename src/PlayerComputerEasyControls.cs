@@ -47,18 +47,16 @@ public class PlayerComputerEasyControls : MonoBehaviour {
 
 		_movementCooldown -= Time.deltaTime;
 		if (_movementCooldown < 0) {
-			// Despite the names, opponentTile is this enemy's tile and enemyTile the human's.
-			GameTile opponentTile = stage.GetIndex(_player.tileIndex);
-			GameTile enemyTile = stage.GetIndex(_opponent.tileIndex);
+			GameTile playerTile = stage.GetIndex(_player.tileIndex);
+			GameTile opponentTile = stage.GetIndex(_opponent.tileIndex);
 
 			GameTile checkTile = null;
 
-			if (enemyTile.row == opponentTile.row) {
+			if (opponentTile.row == playerTile.row) {
 				_player.OnPlayerShoot();
                 _movementCooldown = _timerResetTime;
-            } else if (enemyTile.row < opponentTile.row) {
-				// Minus 8 is the tile directly above on an eight-column grid.
-				checkTile = stage.GetIndex(_player.tileIndex + -8);
+            } else if (opponentTile.row < playerTile.row) {
+				checkTile = stage.GetIndex(_player.tileIndex + (int)Direction.UP);
 				if (checkTile != null && checkTile.gameColor == _player.color) {
 					GameManager.Instance.OnPlayerMove(_player, Direction.UP);
 					_movementCooldown = _timerResetTime;

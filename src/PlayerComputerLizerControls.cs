@@ -48,23 +48,23 @@ public class PlayerComputerLizerControls : MonoBehaviour {
 
 		_movementCooldown -= Time.deltaTime;
 		if (_movementCooldown < 0) {
-			GameTile opponentTile = stage.GetIndex(_player.tileIndex);
-			GameTile enemyTile = stage.GetIndex(_opponent.tileIndex);
+			GameTile playerTile = stage.GetIndex(_player.tileIndex);
+			GameTile opponentTile = stage.GetIndex(_opponent.tileIndex);
 
 			GameTile checkTile = null;
 
-			if (enemyTile.row == opponentTile.row) {
+			if (opponentTile.row == playerTile.row) {
 				_player.OnPlayerShoot();
 				// Waiting out the recharge means the next tick can fire again at once.
 				_movementCooldown = _player.shootRecharge;
 				// Column 7 is the last column, so it does not try to step right past it.
-				if (opponentTile.col != 7) {
+				if (playerTile.col != 7) {
 					GameManager.Instance.OnPlayerMove(_player, Direction.RIGHT);
 				}
-			} else if (enemyTile.row < opponentTile.row) {
+			} else if (opponentTile.row < playerTile.row) {
 				// The tile above is checked first; if it is not this enemy's colour it moves left
 				// instead.
-				checkTile = stage.GetIndex(_player.tileIndex + -8);
+				checkTile = stage.GetIndex(_player.tileIndex + (int)Direction.UP);
 				if (checkTile != null && checkTile.gameColor == _player.color) {
 					GameManager.Instance.OnPlayerMove(_player, Direction.UP);
 					_movementCooldown = _timerResetTime;

@@ -48,22 +48,22 @@ public class PlayerComputerMrTroyControls : MonoBehaviour {
 
 		_movementCooldown -= Time.deltaTime;
 		if (_movementCooldown < 0) {
-			GameTile opponentTile = stage.GetIndex(_player.tileIndex);
-			GameTile enemyTile = stage.GetIndex(_opponent.tileIndex);
+			GameTile playerTile = stage.GetIndex(_player.tileIndex);
+			GameTile opponentTile = stage.GetIndex(_opponent.tileIndex);
 
 			GameTile checkTile = null;
 
-			if (enemyTile.row == opponentTile.row) {
+			if (opponentTile.row == playerTile.row) {
 				_player.OnPlayerShoot();
 				_movementCooldown = _player.shootRecharge;
 				// Stepping right after a shot is skipped in column 7, the last column.
-				if (opponentTile.col != 7) {
+				if (playerTile.col != 7) {
 					GameManager.Instance.OnPlayerMove(_player, Direction.RIGHT);
 				}
-			} else if (enemyTile.row < opponentTile.row) {
+			} else if (opponentTile.row < playerTile.row) {
 				// The tile eight indices lower is the one above; only that move is checked for
 				// colour here.
-				checkTile = stage.GetIndex(_player.tileIndex + -8);
+				checkTile = stage.GetIndex(_player.tileIndex + (int)Direction.UP);
 				if (checkTile != null && checkTile.gameColor == _player.color) {
 					GameManager.Instance.OnPlayerMove(_player, Direction.UP);
 					_movementCooldown = _timerResetTime;
