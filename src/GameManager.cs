@@ -190,10 +190,10 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public GameObject SpawnPlayer(Player playerType, int startingIndex, GameColor startUpColor) {
-		Player player = Instantiate(playerType as Player, gameStage.transform);
+		Player player = Instantiate(playerType, gameStage.transform);
 		player.SetLocation(startingIndex);
 		player.transform.localPosition = gameStage.GetIndex(startingIndex).transform.localPosition + Vector3.up;
-		player.GetComponent<Player>().SetColor(startUpColor);
+		player.SetColor(startUpColor);
 		return player.gameObject;
 	}
 
@@ -292,7 +292,7 @@ public class GameManager : MonoBehaviour {
 			spawnedPlayer.SetLocation(enemy.startingCol, enemy.startingRow);
 			spawnedPlayer.transform.localPosition = gameStage.GetIndex(spawnedPlayer.tileIndex).transform.localPosition + Vector3.up;
 			spawnedPlayer.SetColor(GameColor.Red);
-			spawnedPlayer.GetComponent<Player>().SetProfile(ui.CreateProfile());
+			spawnedPlayer.SetProfile(ui.CreateProfile());
 
 			switch (enemy.ai) {
 				case AiType.AiBasic:

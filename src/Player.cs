@@ -95,7 +95,7 @@ public class Player : MonoBehaviour {
 		}
 	}
 	void OnTriggerEnter(Collider other) {
-		string otherTag = other.tag.ToString().ToLower();
+		string otherTag = other.tag.ToLower();
 		switch(otherTag) {
 			case "hazard":
 				// Shots of the player's own colour pass through without damage or being destroyed.
