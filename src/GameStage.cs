@@ -13,7 +13,6 @@ public class GameStage : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		GameTile me = null;
 		// Tiles are stored row-major, so index = row * COL + col; with COL 8, tile (col 3, row 2)
 		// is index 19.
 		_tiles = new GameTile[ROW * COL];
@@ -21,33 +20,33 @@ public class GameStage : MonoBehaviour {
 		{
 			var row = i / COL;
 			var col = i % COL;
-			me = Instantiate(_tilePrefab, transform);
-			me.row = row;
-			me.col = col;
+			GameTile tile = Instantiate(_tilePrefab, transform);
+			tile.row = row;
+			tile.col = col;
 			// Tiles sit 10 units apart, rows running toward negative z from the offset corner.
-			me.transform.localPosition = new Vector3(col * 10, 0, row * -10) + STAGE_OFFSET;
+			tile.transform.localPosition = new Vector3(col * 10, 0, row * -10) + STAGE_OFFSET;
 
-			_tiles[row * COL + col] = me;
+			_tiles[row * COL + col] = tile;
 			// Columns 0 to 3 start blue and 4 to 7 red, splitting the 8 columns in half.
-			me.SetGameColor(col < 4 ? GameColor.Blue : GameColor.Red, true);
-			me.name = "TILE " + col + "," + row;
+			tile.SetGameColor(col < 4 ? GameColor.Blue : GameColor.Red, true);
+			tile.name = "TILE " + col + "," + row;
 		}
 	}
 
 	public void ResetTiles()
 	{
-		foreach(var me in _tiles)
+		foreach(var tile in _tiles)
 		{
-			me.StopChanging();
-			me.SetGameColor(me.col < 4 ? GameColor.Blue : GameColor.Red, true);
+			tile.StopChanging();
+			tile.SetGameColor(tile.col < 4 ? GameColor.Blue : GameColor.Red, true);
 		}
 	}
 
 	public void StopChangingTiles()
 	{
-		foreach(var me in _tiles)
+		foreach(var tile in _tiles)
 		{
-			me.StopChanging();
+			tile.StopChanging();
 		}
 	}
 
